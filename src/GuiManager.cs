@@ -378,11 +378,12 @@ public class GuiManager : MonoBehaviour {
         if (gunPrice[CurrentGun] <= totalMoney)
         {
 
-            // Each purchase adds one to the count that GunDetailSwitch compares against the gun
-            // index.
+            // Each purchase adds one to the count of bought guns and marks the bought gun, which
+            // GunDetailSwitch reads.
             int totalunlockGunTemp = PlayerPrefs.GetInt("totalUnlockGun");
             totalunlockGunTemp++;
             PlayerPrefs.SetInt("totalUnlockGun",totalunlockGunTemp);
+            PlayerPrefs.SetInt("unlockGun" + CurrentGun, 1);
             
             totalMoney -= gunPrice[CurrentGun];
             PlayerPrefs.SetInt("totalCash", totalMoney);
@@ -430,11 +431,10 @@ public class GuiManager : MonoBehaviour {
             Range.fillAmount = 0.25f;
 
             gunPriceText.text = gunPrice[CurrentGun].ToString();
-            int totalUnlockGun = PlayerPrefs.GetInt("totalUnlockGun");
+            int unlockGun = PlayerPrefs.GetInt("unlockGun" + CurrentGun);
 
-            // Ownership depends on the purchase count, not on the gun. Guns 0..totalUnlockGun
-            // count as owned. With a count of 2, M9 and AK47 show Select.
-            if (totalUnlockGun >= CurrentGun)
+            // A gun is owned once it has been bought, whatever was bought before it.
+            if (unlockGun == 1)
             {
                 buyBtn.SetActive(false);
                 selectBtn.SetActive(true);
@@ -457,9 +457,9 @@ public class GuiManager : MonoBehaviour {
             Range.fillAmount = 0.35f;
 
             gunPriceText.text = gunPrice[CurrentGun].ToString();
-            int totalUnlockGun = PlayerPrefs.GetInt("totalUnlockGun");
+            int unlockGun = PlayerPrefs.GetInt("unlockGun" + CurrentGun);
 
-            if (totalUnlockGun >= CurrentGun)
+            if (unlockGun == 1)
             {
                 buyBtn.SetActive(false);
                 selectBtn.SetActive(true);
@@ -481,9 +481,9 @@ public class GuiManager : MonoBehaviour {
 
 
             gunPriceText.text = gunPrice[CurrentGun].ToString();
-            int totalUnlockGun = PlayerPrefs.GetInt("totalUnlockGun");
+            int unlockGun = PlayerPrefs.GetInt("unlockGun" + CurrentGun);
 
-            if (totalUnlockGun >= CurrentGun)
+            if (unlockGun == 1)
             {
                 buyBtn.SetActive(false);
                 selectBtn.SetActive(true);

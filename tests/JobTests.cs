@@ -203,6 +203,11 @@ public class JobTests : TestBase
         Type("GunDetailSwitch -1", "GunSelect");
         Assert.Equal(1, Pref("gunSelectedIndex"));
         Assert.Equal(1, Gui.currentpanel);
+        PlayerPrefs.SetInt("totalCash", 3000);
+        Type("GunPanel", "GunDetailSwitch 2", "GunBuy", "GunDetailSwitch -1");
+        Assert.True(Gui.buyBtn.activeSelf);
+        Type("GunDetailSwitch 1");
+        Assert.True(Gui.selectBtn.activeSelf);
     }
 
     [Fact]

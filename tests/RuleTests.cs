@@ -50,16 +50,15 @@ public class RuleTests : TestBase
     }
 
     [Fact]
-    public void GunsAreOwnedUpToThePurchaseCount()
+    public void GunsAreOwnedOnceBought()
     {
         Load(1);
         Type("GunPanel");
         for (int gun = 1; gun <= 3; gun++)
         {
-            PlayerPrefs.SetInt("totalUnlockGun", gun - 1);
             Type("GunDetailSwitch 1");
             Assert.Equal((false, true), (Gui.selectBtn.activeSelf, Gui.buyBtn.activeSelf));
-            PlayerPrefs.SetInt("totalUnlockGun", gun);
+            PlayerPrefs.SetInt("unlockGun" + gun, 1);
             Type("GunDetailSwitch 0");
             Assert.Equal((true, false), (Gui.selectBtn.activeSelf, Gui.buyBtn.activeSelf));
         }
