@@ -563,11 +563,11 @@ public class GuiManager : MonoBehaviour {
         currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         this.toastString = toastString;
         // Android toasts must be created on the UI thread, and Unity scripts run on a different
-        // one. The text travels to showToast in the toastString field.
-        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(showToast));
+        // one. Each runnable carries its own text, so a second toast can't replace the first.
+        currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => showToast(toastString)));
     }
 
-    void showToast()
+    void showToast(string toastString)
     {
         Debug.Log("Running on UI thread");
         AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
