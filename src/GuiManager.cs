@@ -922,16 +922,16 @@ public class GuiManager : MonoBehaviour {
 
     public void UnlockNextLevel()
 	{
-        // unlocklevel rises when the overall counter reads 5 or 10, that is, after levels 5 and
-        // 10.
+        // unlocklevel becomes 1 when the overall counter reads 5 and 2 when it reads 10, that is,
+        // after levels 5 and 10, and stays so when a level is replayed.
         if (PlayerPrefs.GetInt("unlocksublevel") == 5)
         {
-            PlayerPrefs.SetInt("unlocklevel",PlayerPrefs.GetInt("unlocklevel")+1);
+            PlayerPrefs.SetInt("unlocklevel",1);
 
         }else
         if (PlayerPrefs.GetInt("unlocksublevel") == 10)
         {
-            PlayerPrefs.SetInt("unlocklevel",PlayerPrefs.GetInt("unlocklevel")+1);
+            PlayerPrefs.SetInt("unlocklevel",2);
 
         }
     }
