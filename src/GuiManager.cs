@@ -561,7 +561,6 @@ public class GuiManager : MonoBehaviour {
     {
         AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        this.toastString = toastString;
         // Android toasts must be created on the UI thread, and Unity scripts run on a different
         // one. Each runnable carries its own text, so a second toast can't replace the first.
         currentActivity.Call("runOnUiThread", new AndroidJavaRunnable(() => showToast(toastString)));
@@ -1104,6 +1103,5 @@ public class GuiManager : MonoBehaviour {
 
 
 
-    private string toastString;
     private AndroidJavaObject currentActivity;
 }
