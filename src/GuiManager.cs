@@ -826,11 +826,11 @@ public class GuiManager : MonoBehaviour {
     }
 
 
-    IEnumerator LevelLoad(int levelName)
+    IEnumerator LevelLoad(int chapter)
 	{
         SetUiPanel(6);
 
-		print("Level Number Selected " + levelName);
+		print("Level Number Selected " + chapter);
 
 
         // WaitForSeconds uses scaled time, so this 3-second loading screen needs timeScale above
@@ -838,9 +838,9 @@ public class GuiManager : MonoBehaviour {
         yield return new WaitForSeconds(3);
 
 		isloading = true;
-		// The argument is a chapter number (see SelectLevel), and its scene sits at index + 1.
+		// The chapter's scene sits at build index chapter + 1 (see SelectLevel).
 		// isloading makes Update copy the load progress into the bar.
-		loadingProgress = SceneManager.LoadSceneAsync(levelName + 1);
+		loadingProgress = SceneManager.LoadSceneAsync(chapter + 1);
 
 	}
 
