@@ -88,7 +88,7 @@ public class GuiManager : MonoBehaviour {
     }
 
 
-    private static bool showAds;
+    private static bool bannerShown;
 	void startBanner2()
 	{
         Debug.Log("AdsManager.instance.RequestBanner2");
@@ -157,11 +157,11 @@ public class GuiManager : MonoBehaviour {
 
         // The flag is static, so it survives scene loads and the banner is requested once per app
         // run.
-        if (!showAds)
+        if (!bannerShown)
         {
             SJ.Instance.log("---------showbanner");
             SJ.Instance.showBanner("banner");
-            showAds = true;
+            bannerShown = true;
         }
         // Reset here because pause and level-complete leave timeScale at 0 when the scene changes.
         Time.timeScale = 1;

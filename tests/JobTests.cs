@@ -19,7 +19,7 @@ public class JobTests : TestBase
         PlayerPrefs.SetInt("unlocksublevel", 2);
         PlayerPrefs.SetInt("unlocksublevel2", 1);
         PlayerPrefs.SetInt("playerPlayedGameOnce", 1);
-        typeof(GuiManager).GetField("showAds", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        typeof(GuiManager).GetField("bannerShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Load(1);
         Assert.Equal(500, Pref("totalCash"));
         Assert.Equal("Version : " + Application.version, Gui.Appversion.text);
