@@ -380,9 +380,7 @@ public class GuiManager : MonoBehaviour {
 
             // Each purchase adds one to the count of bought guns and marks the bought gun, which
             // GunDetailSwitch reads.
-            int totalunlockGunTemp = PlayerPrefs.GetInt("totalUnlockGun");
-            totalunlockGunTemp++;
-            PlayerPrefs.SetInt("totalUnlockGun",totalunlockGunTemp);
+            PlayerPrefs.SetInt("totalUnlockGun", PlayerPrefs.GetInt("totalUnlockGun") + 1);
             PlayerPrefs.SetInt("unlockGun" + CurrentGun, 1);
             
             totalMoney -= gunPrice[CurrentGun];
@@ -944,9 +942,7 @@ public class GuiManager : MonoBehaviour {
 			PlayerPrefs.SetInt("unlocksublevel", PlayerPrefs.GetInt("unlocksublevel")+1);
 
 
-            int totalMoney = PlayerPrefs.GetInt("totalCash");
-            totalMoney += 500;
-            PlayerPrefs.SetInt("totalCash", totalMoney);
+            PlayerPrefs.SetInt("totalCash", PlayerPrefs.GetInt("totalCash") + 500);
         }
         // Second Chapter
         if (PlayerPrefs.GetInt("CurrentLevel") <= 10 && PlayerPrefs.GetInt("CurrentLevel") > 5)
