@@ -21,7 +21,7 @@ public class BulletShop : MonoBehaviour
     void Update()
     {
         //金币
-        totalCashText.text = PlayerPrefs.GetInt("totalCash") + string.Empty;
+        totalCashText.text = PlayerPrefs.GetInt("totalCash").ToString();
         
         
 

@@ -194,7 +194,7 @@ public class GuiManager : MonoBehaviour {
             // Unity clamps fillAmount to 0..1. Each frame subtracts the elapsed total divided by
             // 160, so the drain speeds up over time: at time1 = 1 s one frame takes about 0.006.
             // The 4-second limit below ends the window whatever the bar shows.
-            timeRemainsImage.fillAmount -= time1 / 320f * 2f;
+            timeRemainsImage.fillAmount -= time1 / 160f;
             Debug.Log("time " + time1);
             if (time1 >= 4f)
             {
@@ -1068,15 +1068,15 @@ public class GuiManager : MonoBehaviour {
             // sprite as it is.
             if (PlayerPrefs.GetInt("Medal" + (i+1)) ==3)
             {
-                Medals[i].GetComponent<Image>().sprite = star3;
+                Medals[i].sprite = star3;
             }
             else if (PlayerPrefs.GetInt("Medal" + (i + 1))==2)
             {
-                Medals[i].GetComponent<Image>().sprite = star2;
+                Medals[i].sprite = star2;
             }
             else if (PlayerPrefs.GetInt("Medal" + (i + 1)) == 1)
             {
-                Medals[i].GetComponent<Image>().sprite = star1;
+                Medals[i].sprite = star1;
             }
         }
 
